@@ -1,0 +1,97 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+
+
+/// <summary>
+/// Leaves alternating left and right footprints with sounds once a second while the left button is
+/// held.
+/// </summary>
+public class Walking : MonoBehaviour
+{
+    
+
+
+    public Transform prefabStepLeft;
+
+    public Transform prefabStepRight;
+
+    public Transform prefabParticleStep;
+    public float totalTimeLeft;
+    public float totalTimeRight;
+
+    public AudioClip left;
+    public AudioClip right;
+    public AudioSource AudioSRC;
+    int countStep;
+    bool startCoroutin;
+    Transform BeforeStep;
+    // Start is called before the first frame update
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+        // startCoroutin stops a second Step coroutine starting while one is running.
+        if (Input.GetMouseButtonDown(0) && startCoroutin == false)
+        {
+            startCoroutin = true;
+            StartCoroutine("Step");
+        }
+        // On release a final print goes down at the last print's position, so BeforeStep must be
+        // set already.
+        if (Input.GetMouseButtonUp(0) && startCoroutin == true)
+        {
+            startCoroutin = false;
+            // Even counts give left and odd counts right; countStep is never reset, so the order
+            // carries on between walks.
+            if (countStep % 2 == 0)
+            {
+                Instantiate(prefabStepLeft, BeforeStep.position, GetComponent<Transform>().rotation);
+                AudioSRC.PlayOneShot(left);
+            }
+            else if (countStep % 2 > 0)
+            {
+                Instantiate(prefabStepRight, BeforeStep.position, GetComponent<Transform>().rotation);
+                AudioSRC.PlayOneShot(right);
+            }
+
+
+        }
+    }
+    IEnumerator Step()
+    {
+
+        while (startCoroutin == true)
+        {
+            if (countStep % 2 == 0)
+            {
+                BeforeStep = Instantiate(prefabStepLeft, GetComponent<Transform>().position, GetComponent<Transform>().rotation);
+                AudioSRC.PlayOneShot(left);
+            }
+            else if (countStep % 2 > 0)
+            {
+                BeforeStep = Instantiate(prefabStepRight, GetComponent<Transform>().position, GetComponent<Transform>().rotation);
+                AudioSRC.PlayOneShot(right);
+            }
+            // Dust particles sit 5 in front on z.
+            Instantiate(prefabParticleStep, GetComponent<Transform>().position + new Vector3(0f, 0f, -5), prefabParticleStep.rotation);
+            countStep++;
+
+            // The loop checks the flag only once a second, so a quick click may still produce
+            // another step.
+            yield return new WaitForSeconds(1f);
+
+        }
+        yield break;
+
+    }
+
+
+
+}
