@@ -62,10 +62,10 @@ public class collisionDetect : MonoBehaviour
         for (int i = 0; i < numCollisionEvents; i++)
         {
             
-            // obCollision keeps the last event's object, which Update reads next frame.
-            obCollision = collisionEvents[i].colliderComponent.gameObject;
-            if (obCollision.tag == "wall"&&!chekColor)
+            GameObject struck = collisionEvents[i].colliderComponent.gameObject;
+            if (struck.tag == "wall"&&!chekColor)
             {
+                obCollision = struck;
                 chekColor = true;
 
                 startTime = Time.time;
