@@ -79,6 +79,7 @@ public class SpawnElect : MonoBehaviour
             Destroy(ObjectForDestroy, 1f);
 
 
+            StopAllCoroutines();
             StartCoroutine(Timer(1.5f));
             ParticleSystem[] subps = GameObject.FindGameObjectWithTag("Line").GetComponentsInChildren<ParticleSystem>();
             foreach (ParticleSystem p in subps)
@@ -160,7 +161,8 @@ public class SpawnElect : MonoBehaviour
     private IEnumerator Timer(float time)
     {
         YieldInstruction YieldWaitInstruction = new WaitForSeconds(time);
-        // Loops until the component is disabled, removing one "Line" object every 1.5 seconds.
+        // Loops until the next release restarts it or the component is disabled, removing one "Line"
+        // object every 1.5 seconds.
         while (true)
         {
            

@@ -48,6 +48,7 @@ public class Walking : MonoBehaviour
         if (Input.GetMouseButtonUp(0) && startCoroutin == true)
         {
             startCoroutin = false;
+            StopAllCoroutines();
             // Even counts give left and odd counts right; countStep is never reset, so the order
             // carries on between walks.
             if (countStep % 2 == 0)
@@ -83,8 +84,7 @@ public class Walking : MonoBehaviour
             Instantiate(prefabParticleStep, GetComponent<Transform>().position + new Vector3(0f, 0f, -5), prefabParticleStep.rotation);
             countStep++;
 
-            // The loop checks the flag only once a second, so a quick click may still produce
-            // another step.
+            // Release stops this loop in Update, so no step follows it.
             yield return new WaitForSeconds(1f);
 
         }

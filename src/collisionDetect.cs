@@ -45,9 +45,6 @@ public class collisionDetect : MonoBehaviour
             {
                 chekColor = false;
                 obCollision.GetComponent<UnityEngine.UI.Image>().color = Color.black;
-                // maxtimevalue is overwritten with the final ratio, so later fades end at that
-                // slightly larger value.
-                maxtimevalue = (lerpTime / speedColor);
             }
             
            

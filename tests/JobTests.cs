@@ -93,6 +93,9 @@ public class JobTests
         Assert.Equal(new[] { "StepLeft(Clone)", "StepRight(Clone)", "StepLeft(Clone)" }, prints.Select(print => print.name));
         Assert.Equal(prints[1].transform.position, prints[2].transform.position);
         Assert.Equal(prints[1].transform.position + new Vector3(0f, 0f, -5f), Find("Dust(Clone)").transform.position);
+        // Pressed again within the second, one walk steps on; the last one's loop has stopped.
+        Play("down left", "wait 1.02");
+        Assert.Equal(new[] { "plays left", "plays right", "plays left", "plays left", "plays right" }, Sounds());
     }
 
     private string[] Sounds() => log.ToString().Split('\n').Select(line => line.Trim()).Where(line => line.StartsWith("plays")).ToArray();
@@ -147,6 +150,9 @@ public class JobTests
         Assert.NotNull(Find("Line(Clone)"));
         Play("wait 0.1");
         Assert.Null(Find("Line(Clone)"));
+        // The next release's timer starts anew, so the last timer leaves its line alone.
+        Play("down right", "up right", "wait 2.4");
+        Assert.NotNull(Find("Line(Clone)"));
     }
 
     [Fact]

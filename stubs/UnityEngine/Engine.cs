@@ -23,6 +23,7 @@ public static class Engine
         public MonoBehaviour owner;
         public IEnumerator body;
         public int frame;
+        public bool invoke;
     }
 
     // Takes an object and its children out of the scene, to be used as a prefab.
@@ -86,13 +87,16 @@ public static class Engine
 
     internal static void Destroy(GameObject target, float t) => destroys.Add((target, Time.frameCount + Frames(t)));
 
-    // Runs a coroutine at once up to its first yield.
-    internal static void Run(MonoBehaviour owner, IEnumerator body)
+    // Runs a coroutine, or an Invoke's delay, at once up to its first yield.
+    internal static void Run(MonoBehaviour owner, IEnumerator body, bool invoke = false)
     {
-        Routine routine = new Routine { owner = owner, body = body };
+        Routine routine = new Routine { owner = owner, body = body, invoke = invoke };
         routines.Add(routine);
         Resume(routine);
     }
+
+    // Stops the owner's coroutines; its Invoke delays go on, as in Unity.
+    internal static void Stop(MonoBehaviour owner) => routines.RemoveAll(routine => routine.owner == owner && !routine.invoke);
 
     // Calls a script's method by name, as Unity does, if the script has it.
     internal static object Call(MonoBehaviour script, string method, params object[] args)

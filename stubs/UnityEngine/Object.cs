@@ -47,11 +47,13 @@ public class Component : Object
 
 public class MonoBehaviour : Component
 {
-    public void Invoke(string methodName, float time) => StartCoroutine(Delay(methodName, time));
+    public void Invoke(string methodName, float time) => Engine.Run(this, Delay(methodName, time), true);
 
     public void StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Engine.Call(this, methodName));
 
     public void StartCoroutine(IEnumerator routine) => Engine.Run(this, routine);
+
+    public void StopAllCoroutines() => Engine.Stop(this);
 
     private IEnumerator Delay(string methodName, float time)
     {
