@@ -34,14 +34,12 @@ public class detectElCollision : MonoBehaviour
             obCollision = collisionEvents[i].colliderComponent.gameObject;
             if (obCollision.tag == "wall" )
             {
-                GameObject partical = gameObject;
-
                 var main =  gameObject.GetComponent<ParticleSystem>().main;
 
                  // Both colours are turned back into the 0..510 scale so they can be compared as
                  // numbers.
-                 float  partcolor = GetNumderByColor(main.startColor.color);
-                float wallcolor =GetNumderByColor(obCollision.GetComponent<colorChange>().wallColor);
+                 float  partcolor = GetNumberByColor(main.startColor.color);
+                float wallcolor =GetNumberByColor(obCollision.GetComponent<colorChange>().wallColor);
 
 
                 Debug.Log("партикд "+partcolor+ " Стена "+ wallcolor);
@@ -51,7 +49,7 @@ public class detectElCollision : MonoBehaviour
                 {
                     
                     Debug.Log("Петя Пирожок");
-                    Destroy(obCollision.gameObject);
+                    Destroy(obCollision);
 
 
 
@@ -90,7 +88,7 @@ public class detectElCollision : MonoBehaviour
 
         return color;
     }
-    private float GetNumderByColor(Color color)
+    private float GetNumberByColor(Color color)
     {
         float number=0;
         // Red 0 means the blue-green half, so green alone gives the number.

@@ -106,8 +106,6 @@ public class GameObject : Object
 
     public Transform transform { get; private set; }
 
-    public GameObject gameObject => this;
-
     public bool activeSelf { get; private set; } = true;
 
     public void SetActive(bool value) => activeSelf = value;
