@@ -13,7 +13,7 @@ public class collisionDetect : MonoBehaviour
     public ParticleCollisionEvent[] collisionEvents;
    
 
-    private bool chekColor=false;
+    private bool fading=false;
     private GameObject obCollision;
     private float startTime;
     private float maxtimevalue=1f;
@@ -33,8 +33,8 @@ public class collisionDetect : MonoBehaviour
     void Update()
     {
         
-        // Only one wall fades at a time; chekColor blocks new hits until the fade finishes.
-        if (chekColor && obCollision.tag == "wall"  )
+        // Only one wall fades at a time; fading blocks new hits until the fade finishes.
+        if (fading && obCollision.tag == "wall"  )
         {
             float lerpTime = Time.time-startTime;
           
@@ -43,7 +43,7 @@ public class collisionDetect : MonoBehaviour
             // reaches maxtimevalue.
             if ((lerpTime / speedColor) >= maxtimevalue)
             {
-                chekColor = false;
+                fading = false;
                 obCollision.GetComponent<UnityEngine.UI.Image>().color = Color.black;
             }
             
@@ -60,10 +60,10 @@ public class collisionDetect : MonoBehaviour
         {
             
             GameObject struck = collisionEvents[i].colliderComponent.gameObject;
-            if (struck.tag == "wall"&&!chekColor)
+            if (struck.tag == "wall"&&!fading)
             {
                 obCollision = struck;
-                chekColor = true;
+                fading = true;
 
                 startTime = Time.time;
                 float distance = Vector2.Distance(transform.position, obCollision.transform.position);
@@ -82,9 +82,8 @@ public class collisionDetect : MonoBehaviour
     }
     private float GetKToColor(float dist)
     {
-        float mcr = maxColorRange;
         // Ratio is clamped to 0..1, so anything beyond maxColorRange turns fully black.
-        float k = dist / mcr;
+        float k = dist / maxColorRange;
         if (k > 1f)
             k = 1f;
         if (k < 0f)
