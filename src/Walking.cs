@@ -25,8 +25,8 @@ public class Walking : MonoBehaviour
     public AudioClip right;
     public AudioSource AudioSRC;
     int countStep;
-    bool startCoroutin;
-    Transform BeforeStep;
+    bool stepping;
+    Transform lastStep;
     // Start is called before the first frame update
     void Start()
     {
@@ -37,28 +37,28 @@ public class Walking : MonoBehaviour
     void Update()
     {
 
-        // startCoroutin stops a second Step coroutine starting while one is running.
-        if (Input.GetMouseButtonDown(0) && startCoroutin == false)
+        // stepping stops a second Step coroutine starting while one is running.
+        if (Input.GetMouseButtonDown(0) && stepping == false)
         {
-            startCoroutin = true;
+            stepping = true;
             StartCoroutine("Step");
         }
-        // On release a final print goes down at the last print's position, so BeforeStep must be
+        // On release a final print goes down at the last print's position, so lastStep must be
         // set already.
-        if (Input.GetMouseButtonUp(0) && startCoroutin == true)
+        if (Input.GetMouseButtonUp(0) && stepping == true)
         {
-            startCoroutin = false;
+            stepping = false;
             StopAllCoroutines();
             // Even counts give left and odd counts right; countStep is never reset, so the order
             // carries on between walks.
             if (countStep % 2 == 0)
             {
-                Instantiate(prefabStepLeft, BeforeStep.position, GetComponent<Transform>().rotation);
+                Instantiate(prefabStepLeft, lastStep.position, GetComponent<Transform>().rotation);
                 AudioSRC.PlayOneShot(left);
             }
             else if (countStep % 2 > 0)
             {
-                Instantiate(prefabStepRight, BeforeStep.position, GetComponent<Transform>().rotation);
+                Instantiate(prefabStepRight, lastStep.position, GetComponent<Transform>().rotation);
                 AudioSRC.PlayOneShot(right);
             }
 
@@ -68,16 +68,16 @@ public class Walking : MonoBehaviour
     IEnumerator Step()
     {
 
-        while (startCoroutin == true)
+        while (stepping == true)
         {
             if (countStep % 2 == 0)
             {
-                BeforeStep = Instantiate(prefabStepLeft, GetComponent<Transform>().position, GetComponent<Transform>().rotation);
+                lastStep = Instantiate(prefabStepLeft, GetComponent<Transform>().position, GetComponent<Transform>().rotation);
                 AudioSRC.PlayOneShot(left);
             }
             else if (countStep % 2 > 0)
             {
-                BeforeStep = Instantiate(prefabStepRight, GetComponent<Transform>().position, GetComponent<Transform>().rotation);
+                lastStep = Instantiate(prefabStepRight, GetComponent<Transform>().position, GetComponent<Transform>().rotation);
                 AudioSRC.PlayOneShot(right);
             }
             // Dust particles sit 5 in front on z.
