@@ -66,10 +66,8 @@ public class SpawnElect : MonoBehaviour
             mouse_pos.y = mouse_pos.y - object_pos.y;
             // Negated offsets turn the angle opposite to the mouse-to-hero vector.
             angle = Mathf.Atan2(-mouse_pos.y, -mouse_pos.x)  *Mathf.Rad2Deg;
-            GameObject[] particals = new GameObject[4];
-            
-            particals = GameObject.FindGameObjectsWithTag("ParticalLine");
-            foreach (GameObject p in particals)
+            GameObject[] particles = GameObject.FindGameObjectsWithTag("ParticalLine");
+            foreach (GameObject p in particles)
             {
                 p.GetComponent<Transform>().rotation = Quaternion.Euler(0f, 0f, angle);
 
@@ -84,10 +82,10 @@ public class SpawnElect : MonoBehaviour
             ParticleSystem[] subps = GameObject.FindGameObjectWithTag("Line").GetComponentsInChildren<ParticleSystem>();
             foreach (ParticleSystem p in subps)
             {
-                ParticleSystem.MainModule ma = p.main;
+                ParticleSystem.MainModule main = p.main;
                 // castColor grows by 30 on every child, so each line gets a further step along the
                 // colour scale.
-                ma.startColor = GetColorByNumber(castColor+=30);
+                main.startColor = GetColorByNumber(castColor+=30);
             }
              ps = GameObject.FindGameObjectWithTag("Line").GetComponentsInChildren<ParticleSystem>();
             collisionEvents = new ParticleCollisionEvent[10];
@@ -100,8 +98,8 @@ public class SpawnElect : MonoBehaviour
         if (cast)
         {
             ParticleSystem SubPs = GameObject.FindGameObjectWithTag("spellCast").GetComponent<ParticleSystem>();
-            ParticleSystem.MainModule ma = SubPs.main;
-            ma.startColor= GetColorByNumber(castColor++);
+            ParticleSystem.MainModule main = SubPs.main;
+            main.startColor= GetColorByNumber(castColor++);
         }
 
 

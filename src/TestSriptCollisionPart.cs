@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class TestSriptCollisionPart : MonoBehaviour
 {
-    private void OnParticleCollision(GameObject otherobje)
+    private void OnParticleCollision(GameObject other)
     {
 
     }
